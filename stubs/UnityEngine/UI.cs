@@ -7,7 +7,6 @@ namespace UnityEngine.UI {
 		float max = 1, current;
 
 		public float maxValue {
-			get { return max; }
 			set {
 				max = value;
 				this.value = current;
