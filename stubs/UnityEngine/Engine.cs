@@ -34,7 +34,7 @@ namespace UnityEngine {
 				}
 			}
 			foreach (var script in scripts.ToArray ()) {
-				if (script && script.started)
+				if (script)
 					Call (script, "Update");
 			}
 			foreach (var r in routines.ToArray ()) {
