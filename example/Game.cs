@@ -121,7 +121,7 @@ public static class Game {
 		return slider;
 	}
 
-	static ArrayList Data (params string[] rows) {
+	public static ArrayList Data (params string[] rows) {
 		return new ArrayList { rows = Array.ConvertAll (rows, row => new ArrayList.rowData { row = Array.ConvertAll (row.ToCharArray (), cell => cell - '0') }) };
 	}
 }

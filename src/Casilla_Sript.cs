@@ -199,6 +199,7 @@ public class Casilla_Sript : MonoBehaviour {
 	}
 
 		_m.fade = false;
+		_m.collapsefade = false;
 		_m.transform.localScale = new Vector3(1, 0.06781333f, 1);
 	}
 

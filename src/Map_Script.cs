@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Linq;
 
 public class Map_Script : MonoBehaviour {
 
@@ -33,9 +34,9 @@ public class Map_Script : MonoBehaviour {
 		Player.GetComponent<Player_Script> ().patience = Patience;
 		Player.GetComponent<Player_Script> ().Maxpatience = Patience;
 
-		C_Map = new GameObject[DataFlip.Leng_01(), DataFlip.Leng_01()];	
+		C_Map = new GameObject[DataFlip.Leng_01(), DataFlip.rows.Max(r => r.row.Length)];	
 		if (flip){
-			D_Map = new GameObject[DataFlop.Leng_01(), DataFlop.Leng_01()];
+			D_Map = new GameObject[DataFlop.Leng_01(), DataFlop.rows.Max(r => r.row.Length)];
 		}
 
 		Draw ();

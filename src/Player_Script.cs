@@ -102,7 +102,7 @@ public class Player_Script : MonoBehaviour {
 
 
         // These are separate ifs, and each reads ActualCasilla afresh, so two arrows pressed in
-        // the same frame chain two steps.
+        // the same frame chain two steps, unless the first ends the level.
         if (patience > 0 && joy < MaxJoy) {
 
             //RIGHT
@@ -110,17 +110,17 @@ public class Player_Script : MonoBehaviour {
                 InputMove(Dir.RIGHT);
             }
             //LEFT
-            if (Input.GetKeyDown(KeyCode.LeftArrow) && ActualCasilla.GetComponent<Casilla_Sript>().left && !ActualCasilla.GetComponent<Casilla_Sript>().left.GetComponent<Casilla_Sript>().fade) {
+            if (patience > 0 && joy < MaxJoy && Input.GetKeyDown(KeyCode.LeftArrow) && ActualCasilla.GetComponent<Casilla_Sript>().left && !ActualCasilla.GetComponent<Casilla_Sript>().left.GetComponent<Casilla_Sript>().fade) {
                 InputMove(Dir.LEFT);
             }
 
             //UP
-            if (Input.GetKeyDown(KeyCode.UpArrow) && ActualCasilla.GetComponent<Casilla_Sript>().up && !ActualCasilla.GetComponent<Casilla_Sript>().up.GetComponent<Casilla_Sript>().fade) {
+            if (patience > 0 && joy < MaxJoy && Input.GetKeyDown(KeyCode.UpArrow) && ActualCasilla.GetComponent<Casilla_Sript>().up && !ActualCasilla.GetComponent<Casilla_Sript>().up.GetComponent<Casilla_Sript>().fade) {
                 InputMove(Dir.UP);
             }
 
             //DOWN
-            if (Input.GetKeyDown(KeyCode.DownArrow) && ActualCasilla.GetComponent<Casilla_Sript>().down && !ActualCasilla.GetComponent<Casilla_Sript>().down.GetComponent<Casilla_Sript>().fade) {
+            if (patience > 0 && joy < MaxJoy && Input.GetKeyDown(KeyCode.DownArrow) && ActualCasilla.GetComponent<Casilla_Sript>().down && !ActualCasilla.GetComponent<Casilla_Sript>().down.GetComponent<Casilla_Sript>().fade) {
                 InputMove(Dir.DOWN);
             }
         }

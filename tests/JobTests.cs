@@ -54,6 +54,12 @@ public class JobTests {
 		Assert.Same (Game.Map.D_Map [2, 3], Game.Map.Flop_C);
 		Assert.Equal ((0.25f, 0.25f), (Game.Player.transform.position.x, Game.Player.transform.position.z));
 		Assert.Equal ((14, 3), (Game.Player.patience, Game.Player.MaxJoy));
+
+		Game.Open ();
+		var level = Engine.Scenes ["Level_1"];
+		Engine.Scenes ["Level_1"] = () => { level (); Game.Map.DataFlip = Game.Data ("31245", "00000"); Game.Map.DataFlop = Game.Data ("00000", "00021"); };
+		Game.Command ("click");
+		Assert.Equal (("@1245\n.....", 2), (Rows (), Game.Player.MaxJoy));
 	}
 
 	[Fact]
