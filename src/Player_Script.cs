@@ -110,17 +110,17 @@ public class Player_Script : MonoBehaviour {
                 InputMove(Dir.RIGHT);
             }
             //LEFT
-            if (patience > 0 && joy < MaxJoy && Input.GetKeyDown(KeyCode.LeftArrow) && ActualCasilla.GetComponent<Casilla_Sript>().left && !ActualCasilla.GetComponent<Casilla_Sript>().left.GetComponent<Casilla_Sript>().fade) {
+            if (Input.GetKeyDown(KeyCode.LeftArrow) && ActualCasilla.GetComponent<Casilla_Sript>().left && !ActualCasilla.GetComponent<Casilla_Sript>().left.GetComponent<Casilla_Sript>().fade) {
                 InputMove(Dir.LEFT);
             }
 
             //UP
-            if (patience > 0 && joy < MaxJoy && Input.GetKeyDown(KeyCode.UpArrow) && ActualCasilla.GetComponent<Casilla_Sript>().up && !ActualCasilla.GetComponent<Casilla_Sript>().up.GetComponent<Casilla_Sript>().fade) {
+            if (Input.GetKeyDown(KeyCode.UpArrow) && ActualCasilla.GetComponent<Casilla_Sript>().up && !ActualCasilla.GetComponent<Casilla_Sript>().up.GetComponent<Casilla_Sript>().fade) {
                 InputMove(Dir.UP);
             }
 
             //DOWN
-            if (patience > 0 && joy < MaxJoy && Input.GetKeyDown(KeyCode.DownArrow) && ActualCasilla.GetComponent<Casilla_Sript>().down && !ActualCasilla.GetComponent<Casilla_Sript>().down.GetComponent<Casilla_Sript>().fade) {
+            if (Input.GetKeyDown(KeyCode.DownArrow) && ActualCasilla.GetComponent<Casilla_Sript>().down && !ActualCasilla.GetComponent<Casilla_Sript>().down.GetComponent<Casilla_Sript>().fade) {
                 InputMove(Dir.DOWN);
             }
         }
@@ -130,6 +130,9 @@ public class Player_Script : MonoBehaviour {
         }
     }
     void InputMove(Dir m_D) {
+        if (patience <= 0 || joy >= MaxJoy) {
+            return;
+        }
         switch (m_D) {
             case Dir.RIGHT:
                 // OnLeave must run before ActualCasilla is reassigned, and CheckStats after
