@@ -61,9 +61,9 @@ public static class Game {
 			+ "  joy " + Player.S_Joy.transform.GetChild (2).GetComponent<Text> ().text
 			+ "  camera " + Camera.transform.position.x.ToString ("0.00", CultureInfo.InvariantCulture)
 			+ " " + Camera.transform.position.z.ToString ("0.00", CultureInfo.InvariantCulture);
-		for (int a = 0; a < Map.DataFlip.Leng_01 (); a++) {
+		for (int a = 0; a < Map.DataFlip.RowCount (); a++) {
 			board += "\n";
-			for (int i = 0; i < Map.DataFlip.Leng_02 (a); i++)
+			for (int i = 0; i < Map.DataFlip.RowLength (a); i++)
 				board += Cell (Map.C_Map [a, i], Map.DataFlip, a, i) ?? (Map.flip ? Cell (Map.D_Map [a, i], Map.DataFlop, a, i) : null) ?? ".";
 		}
 		return board;

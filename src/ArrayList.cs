@@ -6,12 +6,12 @@ public class ArrayList
 {
 	public rowData[] rows = new rowData[9];
 
-	public int Leng_01 ()
+	public int RowCount ()
 	{
 		return rows.Length;
 	}
 
-	public int Leng_02 (int i)
+	public int RowLength (int i)
 	{
 		return rows[i].row.Length;
 	}

@@ -34,9 +34,9 @@ public class Map_Script : MonoBehaviour {
 		Player.GetComponent<Player_Script> ().patience = Patience;
 		Player.GetComponent<Player_Script> ().Maxpatience = Patience;
 
-		C_Map = new GameObject[DataFlip.Leng_01(), DataFlip.rows.Max(r => r.row.Length)];	
+		C_Map = new GameObject[DataFlip.RowCount(), DataFlip.rows.Max(r => r.row.Length)];	
 		if (flip){
-			D_Map = new GameObject[DataFlop.Leng_01(), DataFlop.rows.Max(r => r.row.Length)];
+			D_Map = new GameObject[DataFlop.RowCount(), DataFlop.rows.Max(r => r.row.Length)];
 		}
 
 		Draw ();
@@ -76,8 +76,8 @@ public class Map_Script : MonoBehaviour {
 
 
 	public void Draw(){
-		for (int a = 0; a < DataFlip.Leng_01(); a++) {
-			for (int i = 0; i < DataFlip.Leng_02(a); i++) {
+		for (int a = 0; a < DataFlip.RowCount(); a++) {
+			for (int i = 0; i < DataFlip.RowLength(a); i++) {
 				switch (DataFlip.rows [a].row [i]) {
 				case 0:
 					C_Map[a, i] = null;
