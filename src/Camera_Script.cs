@@ -5,8 +5,8 @@ public class Camera_Script : MonoBehaviour {
 	public Transform startPosition;
 	public Transform endPosition;
 
-	float temp;
-	float L = 0.01f;
+	float progress;
+	float speed = 0.01f;
 
 	void Start(){
 		transform.position = new Vector3 (startPosition.position.x, transform.position.y, startPosition.position.z);
@@ -14,11 +14,11 @@ public class Camera_Script : MonoBehaviour {
 
 
 	void Update () {
-		if (endPosition && temp <= 1) {
-			transform.position = new Vector3 (Mathf.SmoothStep (startPosition.position.x, endPosition.position.x, temp),
+		if (endPosition && progress <= 1) {
+			transform.position = new Vector3 (Mathf.SmoothStep (startPosition.position.x, endPosition.position.x, progress),
 										transform.position.y,
-										Mathf.SmoothStep (startPosition.position.z, endPosition.position.z, temp));
-			temp += L;
+										Mathf.SmoothStep (startPosition.position.z, endPosition.position.z, progress));
+			progress += speed;
 		}
 	}
 }
