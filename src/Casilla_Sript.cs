@@ -235,7 +235,7 @@ public class Casilla_Sript : MonoBehaviour {
 	}
 
 		_m.transform.localScale = new Vector3(1, 0.06781333f, 1);
-			_m.GetComponent<Casilla_Sript> ().hide = false;
+			_m.hide = false;
 	}
 
 	static IEnumerator Hide(float a, float step, Casilla_Sript _m){
@@ -253,7 +253,7 @@ public class Casilla_Sript : MonoBehaviour {
 			yield return new WaitForSeconds (step);
 		}
 			_m.transform.localScale = Vector3.zero;
-			_m.GetComponent<Casilla_Sript> ().hide = false;
+			_m.hide = false;
 	}
 
 	float map(float x, float in_min, float in_max, float out_min, float out_max){

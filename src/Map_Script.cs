@@ -177,7 +177,7 @@ public class Map_Script : MonoBehaviour {
 
 						tempGo.GetComponent<Casilla_Sript> ().m_type = Casilla_Sript.type.RED;
 
-						tempGo.GetComponent<Casilla_Sript>().transform.localScale = Vector3.zero;
+						tempGo.transform.localScale = Vector3.zero;
 
 						tempGo.GetComponent<Casilla_Sript> ().MAP_Flip_Ref = this;
 
@@ -193,7 +193,7 @@ public class Map_Script : MonoBehaviour {
 
 						tempGo.GetComponent<Casilla_Sript> ().m_type = Casilla_Sript.type.GREEN;
 
-						tempGo.GetComponent<Casilla_Sript>().transform.localScale = Vector3.zero;
+						tempGo.transform.localScale = Vector3.zero;
 
 						tempGo.GetComponent<Casilla_Sript> ().MAP_Flip_Ref = this;
 
@@ -208,7 +208,7 @@ public class Map_Script : MonoBehaviour {
 
 						tempGo.GetComponent<Casilla_Sript> ().m_type = Casilla_Sript.type.START;
 
-						tempGo.GetComponent<Casilla_Sript>().transform.localScale = Vector3.zero;
+						tempGo.transform.localScale = Vector3.zero;
 
 						tempGo.GetComponent<Casilla_Sript> ().MAP_Flip_Ref = this;
 
@@ -223,7 +223,7 @@ public class Map_Script : MonoBehaviour {
 
 						tempGo.GetComponent<Casilla_Sript> ().m_type = Casilla_Sript.type.NEUTRAL;
 
-						tempGo.GetComponent<Casilla_Sript>().transform.localScale = Vector3.zero;
+						tempGo.transform.localScale = Vector3.zero;
 
 						tempGo.GetComponent<Casilla_Sript> ().MAP_Flip_Ref = this;
 
@@ -238,7 +238,7 @@ public class Map_Script : MonoBehaviour {
 
 						tempGo.GetComponent<Casilla_Sript> ().m_type = Casilla_Sript.type.REFILL;
 
-						tempGo.GetComponent<Casilla_Sript>().transform.localScale = Vector3.zero;
+						tempGo.transform.localScale = Vector3.zero;
 
 						tempGo.GetComponent<Casilla_Sript> ().MAP_Flip_Ref = this;
 
@@ -253,7 +253,7 @@ public class Map_Script : MonoBehaviour {
 
 						tempGo.GetComponent<Casilla_Sript> ().m_type = Casilla_Sript.type.FLOP;
 
-						tempGo.GetComponent<Casilla_Sript>().transform.localScale = Vector3.zero;
+						tempGo.transform.localScale = Vector3.zero;
 						tempGo.GetComponent<Casilla_Sript> ().MAP_Flip_Ref = this;
 
 						Flop_C = tempGo;

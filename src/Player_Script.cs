@@ -49,7 +49,7 @@ public class Player_Script : MonoBehaviour {
         Move();
     }
     void Set_S_Patience() {
-        Image patient = S_Patience.transform.GetChild(1).transform.GetChild(0).GetComponent<Image>();
+        Image patient = S_Patience.transform.GetChild(1).GetChild(0).GetComponent<Image>();
 
         // map turns patience into 0..1, so patience 5 of Maxpatience 10 gives a fill halfway
         // between red and green.
@@ -76,9 +76,9 @@ public class Player_Script : MonoBehaviour {
             // The joy fill colour is set here, not in Set_S_Joy: hidden at zero joy, purple
             // otherwise.
             if (joy <= 0) {
-                S_Joy.transform.GetChild(1).transform.GetChild(0).GetComponent<Image>().color = new Color(0, 0, 0, 0);
+                S_Joy.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = new Color(0, 0, 0, 0);
             } else {
-                S_Joy.transform.GetChild(1).transform.GetChild(0).GetComponent<Image>().color = Purple;
+                S_Joy.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = Purple;
             }
         }
     }
