@@ -212,7 +212,7 @@ public class Casilla_Sript : MonoBehaviour {
 			if (a < 0.25f) {
 				_m.transform.localScale = Vector3.Lerp (_m.transform.localScale, new Vector3 (2f, _m.transform.localScale.y, 2f), a * 0.5f);
 			} else {
-				_m.transform.localScale = Vector3.Lerp (_m.transform.localScale, new Vector3 (0, 0, 0), (a));
+				_m.transform.localScale = Vector3.Lerp (_m.transform.localScale, Vector3.zero, (a));
 			}
 			yield return new WaitForSeconds (step);
 		}
@@ -248,7 +248,7 @@ public class Casilla_Sript : MonoBehaviour {
 			if (a < 0.25f) {
 				_m.transform.localScale = Vector3.Lerp (_m.transform.localScale, new Vector3 (2f, _m.transform.localScale.y, 2f), a * 0.5f);
 			} else {
-				_m.transform.localScale = Vector3.Lerp (_m.transform.localScale, new Vector3 (0, 0, 0), a);
+				_m.transform.localScale = Vector3.Lerp (_m.transform.localScale, Vector3.zero, a);
 			}
 			yield return new WaitForSeconds (step);
 		}

@@ -32,7 +32,7 @@ public class Player_Script : MonoBehaviour {
     public Slider S_Patience, S_Joy;
 
     Color Red = new Color(0.8f, 0, 0, 1);
-    Color Green = new Color(0, 1, 0, 1);
+    Color Green = Color.green;
     Color Purple = new Color(0.8962264f, 0.139507f, 0.8846552f, 1.0f);
 
     //Map Control
@@ -64,7 +64,7 @@ public class Player_Script : MonoBehaviour {
         S_Patience.value = Mathf.Lerp(S_Patience.value, patience, 0.05f);
 
         if (patience == 0) {
-            patient.color = new Color(0, 0, 0, 0);
+            patient.color = Color.clear;
         }
         // A full joy meter overrides the colours above: yellow fill, a full bar and blank text,
         // whatever patience is.
@@ -76,7 +76,7 @@ public class Player_Script : MonoBehaviour {
             // The joy fill colour is set here, not in Set_S_Joy: hidden at zero joy, purple
             // otherwise.
             if (joy <= 0) {
-                S_Joy.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = new Color(0, 0, 0, 0);
+                S_Joy.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = Color.clear;
             } else {
                 S_Joy.transform.GetChild(1).GetChild(0).GetComponent<Image>().color = Purple;
             }

@@ -56,6 +56,7 @@ namespace UnityEngine {
 		public static Color cyan => new Color (0, 1, 1);
 		public static Color magenta => new Color (1, 0, 1);
 		public static Color white => new Color (1, 1, 1);
+		public static Color clear => new Color (0, 0, 0, 0);
 
 		public static Color Lerp (Color x, Color y, float t) {
 			return new Color (Mathf.Lerp (x.r, y.r, t), Mathf.Lerp (x.g, y.g, t), Mathf.Lerp (x.b, y.b, t), Mathf.Lerp (x.a, y.a, t));
