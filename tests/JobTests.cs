@@ -20,7 +20,8 @@ public class JobTests {
 	}
 
 	static string Rows () {
-		return Game.Board ().Substring (Game.Board ().IndexOf ('\n') + 1);
+		string board = Game.Board ();
+		return board.Substring (board.IndexOf ('\n') + 1);
 	}
 
 	static Casilla_Sript Tile (int row, int col) {
